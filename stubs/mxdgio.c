@@ -17,18 +17,16 @@ void mxdgio_close(void *fd)
     free(fd);
 }
 
-int mxdgio_get_input_signal(void *fd, int port)
+int mxdgio_get_output_signal(void *fd, int port)
 {
     if (port < 0 || port >= PORTS)
         return -1;
     return latch[port];
 }
 
-int mxdgio_get_output_signal(void *fd, int port)
+int mxdgio_get_input_signal(void *fd, int port)
 {
-    if (port < 0 || port >= PORTS)
-        return -1;
-    return latch[port];
+    return mxdgio_get_output_signal(fd, port);
 }
 
 static int set_output(unsigned int port, int value)

@@ -38,13 +38,14 @@ namespace UartMode_CSharp
             Console.WriteLine("\t (1) Display Serial Interface");
             Console.WriteLine("\t (2) Set Serial Interface");
             String str = Console.ReadLine();
-            // Int32.Parse throws on empty or non-numeric input, and nothing here catches it, so
-            // such input ends the program.
-            int Case = Int32.Parse(str);
+            // Text that is not a number does nothing, as a number out of range does; the end of
+            // input leaves 0 and ends the program.
+            if (!Int32.TryParse(str, out int Case) && str != null)
+                Case = -1;
 
-            // The first choice is taken before the loop, so choosing 0 at the first prompt still
-            // runs the body once, doing nothing, before asking again.
-            do                                                 
+            // The first choice is taken before the loop, so choosing 0 at the first prompt ends the
+            // program without running the body.
+            while (Case != 0)
             {
                 switch (Case)                                 
                 {
@@ -65,7 +66,7 @@ namespace UartMode_CSharp
 
                         Console.Write("Input the Port Number (1~4) = ");// Request port number
                         line = Console.ReadLine();
-                        ret = Int32.Parse(line);
+                        Int32.TryParse(line, out ret);
 
                         if ((ret <= 0) || (ret > 4)) // Is input value suitable ??
                         {
@@ -77,7 +78,8 @@ namespace UartMode_CSharp
 
                             Console.Write("Input the Mode value (0:RS485-2WIRE, 1:RS422_RS485_4WIRE, 2:RS232) = ");// Request UART mode
                             line = Console.ReadLine();
-                            mode = Int32.Parse(line);
+                            if (!Int32.TryParse(line, out mode))
+                                mode = -1;
 
                             // The 1-based port the operator typed is turned into the 0-based index
                             // the driver takes; ret still holds the 1-based number for the COM
@@ -97,8 +99,9 @@ namespace UartMode_CSharp
                 Console.WriteLine("\t (1) Display UART Mode");           
                 Console.WriteLine("\t (2) Set  UART Mode");               
                 str = Console.ReadLine();                              
-                Case = Int32.Parse(str);                                
-            } while (Case != 0); 
+                if (!Int32.TryParse(str, out Case) && str != null)
+                    Case = -1;
+            }
 
         }
 

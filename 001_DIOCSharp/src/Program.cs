@@ -43,10 +43,11 @@ namespace DIO_CSharp
             do
             {
                 input = Console.ReadLine();
-                command = int.Parse(input);
+                if (!int.TryParse(input, out command) && input != null)
+                    command = -1;
 
-                // Numbers other than 0 to 3 do nothing and the loop waits for the next line. 0
-                // ends the program.
+                // Numbers other than 0 to 3, and text that is not a number, do nothing and the loop
+                // waits for the next line. 0, or the end of input, ends the program.
                 switch (command)
                 {
                     case 0:
@@ -69,7 +70,7 @@ namespace DIO_CSharp
             IntPtr fd;
             uint port;
             int ret, orig_out;
-            int result = 0;
+            int result = -1;
             // The array length 4 must be at least MAX_DIO_NUMBER, or the loops below index past
             // its end.
             int[] orig_DOUT = new int[4];
@@ -80,11 +81,12 @@ namespace DIO_CSharp
 
             Console.WriteLine("Input the Port Number (0 ~ {0}) = ", MAX_DIO_NUMBER - 1);
             String input = Console.ReadLine();
-            port = uint.Parse(input);
+            if (!uint.TryParse(input, out port))
+                port = MAX_DIO_NUMBER;
 
             Console.WriteLine("Input the value (0 or 1) = ");
             input = Console.ReadLine();
-            ret = int.Parse(input);
+            int.TryParse(input, out ret);
 
             for (int i = 0; i < MAX_DIO_NUMBER; i++)
             {
@@ -119,7 +121,7 @@ namespace DIO_CSharp
             }
 
             // Only the target port's return value is checked, and only -1 counts as failure. If
-            // the entered port is 4 or higher, no call updates result, and success is printed.
+            // the entered port is 4 or higher, no call updates result, and failure is printed.
             if (result == -1)
             {
                 Console.WriteLine("Set digital output fail!");
@@ -166,7 +168,7 @@ namespace DIO_CSharp
 
             Console.WriteLine("Input the number of the test = ");
             String input = Console.ReadLine();
-            port_num = int.Parse(input);
+            int.TryParse(input, out port_num);
 
             // A count of zero or less skips the loop, and all four totals print as 0.
             for (int number = 0; number < port_num; number++)

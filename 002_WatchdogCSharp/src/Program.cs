@@ -38,8 +38,11 @@ namespace Watchdog_CSharp
                {
                    break;
                }
-               // The refresh result is discarded; any key except 'q' restarts the timer.
-               Refresh();
+               // Any key except 'q' restarts the timer; a refresh that fails is reported.
+               if (Refresh() != 0)
+               {
+                   Console.WriteLine("Unable to refresh device.\n");
+               }
            }
            // Reached only after 'q', so the device is closed only on that exit path.
            Close();

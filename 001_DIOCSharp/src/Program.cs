@@ -69,11 +69,9 @@ namespace DIO_CSharp
         {
             IntPtr fd;
             uint port;
-            int ret, orig_out;
+            int value;
             int result = -1;
-            // The array length 4 must be at least MAX_DIO_NUMBER, or the loops below index past
-            // its end.
-            int[] orig_DOUT = new int[4];
+            int[] orig_DOUT = new int[MAX_DIO_NUMBER];
 
             // Each command opens its own handle and closes it at the end, so no handle is kept
             // between menu choices.
@@ -86,12 +84,11 @@ namespace DIO_CSharp
 
             Console.WriteLine("Input the value (0 or 1) = ");
             input = Console.ReadLine();
-            int.TryParse(input, out ret);
+            int.TryParse(input, out value);
 
             for (int i = 0; i < MAX_DIO_NUMBER; i++)
             {
-                orig_out = mxdgio_get_output_signal(fd, i);
-                orig_DOUT[i] = orig_out;
+                orig_DOUT[i] = mxdgio_get_output_signal(fd, i);
             }
 
             // Every port is written, not just the target: the others get the value read above,
@@ -101,7 +98,7 @@ namespace DIO_CSharp
                 if (i == port)
                 {
                     // Any entered value other than 1 drives the port low.
-                    if (ret == 1)
+                    if (value == 1)
                     {
                         result = mxdgio_set_output_signal_high(fd, port);
                     }
@@ -139,13 +136,12 @@ namespace DIO_CSharp
             IntPtr fd;
             int port, out_state;
             int in_state;
-            int[] orig_DOUT = new int[4];
 
             fd = mxdgio_open();
 
             for (port = 0; port < MAX_DIO_NUMBER; port++)
             {
-                in_state = mxdgio_get_input_signal(fd, (int)port);
+                in_state = mxdgio_get_input_signal(fd, port);
 
                 out_state = mxdgio_get_output_signal(fd, port);
 
@@ -159,26 +155,25 @@ namespace DIO_CSharp
         {
             IntPtr fd;
             uint port;
-            int port_num, ret;
+            int test_count;
             int result = 0;
             int DOUTSuccess = 0, DOUTFail = 0, DIOSuccess = 0, DIOFail = 0;
-            int[] orig_DOUT = new int[4];
+            int[] orig_DOUT = new int[MAX_DIO_NUMBER];
 
             fd = mxdgio_open();
 
             Console.WriteLine("Input the number of the test = ");
             String input = Console.ReadLine();
-            int.TryParse(input, out port_num);
+            int.TryParse(input, out test_count);
 
             // A count of zero or less skips the loop, and all four totals print as 0.
-            for (int number = 0; number < port_num; number++)
+            for (int number = 0; number < test_count; number++)
             {
                 // Output states are read again on every pass, so each flip starts from whatever
                 // the previous pass left.
                 for (int i = 0; i < MAX_DIO_NUMBER; i++)
                 {
-                    ret = mxdgio_get_output_signal(fd, i);
-                    orig_DOUT[i] = ret;
+                    orig_DOUT[i] = mxdgio_get_output_signal(fd, i);
                 }
 
                 Random r = new Random();

@@ -22,9 +22,8 @@ namespace Watchdog_CSharp
         {
             // Timeout handed to the driver; the prompt below assumes ten seconds.
             long time = 10;
-            bool rc1=Open(time);
 
-           if (!rc1)
+           if (!Open(time))
             {
                 Console.WriteLine("Unable to open device.\n");
                 return ;

@@ -30,7 +30,7 @@ namespace UartMode_CSharp
 
         static void Main(string[] args)
         {
-            int ret = 1;
+            int port = 1;
             int mode = 1;
             string line;
             Console.WriteLine("Serial Interface Test Program");
@@ -66,9 +66,9 @@ namespace UartMode_CSharp
 
                         Console.Write("Input the Port Number (1~4) = ");// Request port number
                         line = Console.ReadLine();
-                        Int32.TryParse(line, out ret);
+                        Int32.TryParse(line, out port);
 
-                        if ((ret <= 0) || (ret > 4)) // Is input value suitable ??
+                        if ((port <= 0) || (port > 4)) // Is input value suitable ??
                         {
                             Console.Write("The port value you input must between 1 ~ 4 \n");
                         }
@@ -82,15 +82,15 @@ namespace UartMode_CSharp
                                 mode = -1;
 
                             // The 1-based port the operator typed is turned into the 0-based index
-                            // the driver takes; ret still holds the 1-based number for the COM
+                            // the driver takes; port still holds the 1-based number for the COM
                             // label printed below.
-                            SetInterface(mode,ret-1); // Set UART mode
+                            SetInterface(mode,port-1); // Set UART mode
                             // The mode is read back rather than echoed, so the printed line shows
                             // what the driver now reports, not what was typed.
-                            mode = GetInterface(ret-1); // Get UART mode
+                            mode = GetInterface(port-1); // Get UART mode
 
                             Close();
-                            Console.WriteLine("COM{0} = {1}", ret, (SerialMode)(byte)mode); // Display Setted UART Mode
+                            Console.WriteLine("COM{0} = {1}", port, (SerialMode)(byte)mode); // Display Setted UART Mode
                         }
                         break;
                 }
